@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using TouchScript.Behaviors;
 
 public static class Globals
 {

@@ -6,8 +6,8 @@ public static class MenuBtnActions
 	private static Dictionary <string, int> ba;
 
 	/// <summary>
-	/// Action names come from menu buttons; unknown names, and the colour actions, do nothing.
-	/// switchState is not read.
+	/// Action names come from menu buttons; unknown names do nothing. The colour actions step the
+	/// scene's BikeSelectionRoom. switchState is not read.
 	/// </summary>
 	public static void doAction(string act, bool switchState)
 	{
@@ -29,8 +29,10 @@ public static class MenuBtnActions
 			Globals.StartRace();
 			break;
 		case "playerColorNext":
+			(Object.FindObjectOfType(typeof(BikeSelectionRoom)) as BikeSelectionRoom).NextColor();
 			break;
 		case "playerColorPrev":
+			(Object.FindObjectOfType(typeof(BikeSelectionRoom)) as BikeSelectionRoom).PreviousColor();
 			break;
 		case "gotoPickScreen":
 			Application.LoadLevel("carSelectionScreen");

@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Only holds inspector settings; the mouse handlers are empty.
+/// A 3D menu button: shows its text, highlights on hover and runs its MenuBtnActions action on a click.
 /// </summary>
 public class btnScript: MonoBehaviour {
 	
@@ -42,7 +42,18 @@ public class btnScript: MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-			
+		if (GetComponent<AudioSource>() == null) gameObject.AddComponent<AudioSource>();
+		txtcolor = txtMesh.color;
+		ShowText();
+	}
+	
+	void ShowText () {
+		txtMesh.text = switchBtn ? swchBtnString + (switchState ? swchBtnString_true : swchBtnString_false) : txt;
+	}
+	
+	// Sounds play only while sound is enabled and the clip is set.
+	void PlaySnd (AudioClip clip) {
+		if (Globals.soundEnabled && clip != null) GetComponent<AudioSource>().PlayOneShot(clip);
 	}
 	
 	// Update is called once per frame
@@ -51,16 +62,19 @@ public class btnScript: MonoBehaviour {
 	
 	void OnMouseEnter ()
 	{
-
+		if (customColors) txtMesh.color = txtHLcolor;
+		PlaySnd(overSnd);
 	}
 	
 	void OnMouseExit ()
 	{
-		
+		if (customColors) txtMesh.color = txtcolor;
 	}
 	
 	void OnMouseDown ()
 	{
-
+		if (switchBtn) { switchState = !switchState; ShowText(); }
+		PlaySnd(clickSnd);
+		MenuBtnActions.doAction(clickAction, switchState);
 	}
 }

@@ -1,0 +1,7 @@
+// The race scenes Level1 ... Level4.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void RegisterRaces() { }
+}

@@ -1,0 +1,74 @@
+// Stand-in for UnityEngine's Vector2 and Vector3: plain math for the game's scripts.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x, y;
+		public Vector2(float x, float y) { this.x = x; this.y = y; }
+		public static Vector2 zero => new Vector2(0, 0);
+		public float magnitude => (float)Math.Sqrt(x * x + y * y);
+		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
+		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
+		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
+		public static bool operator ==(Vector2 a, Vector2 b) { Vector2 d = a - b; return d.x * d.x + d.y * d.y < 1e-10f; }
+		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
+		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+	}
+
+	public struct Vector3
+	{
+		public float x, y, z;
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
+
+		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 one => new Vector3(1, 1, 1);
+		public static Vector3 up => new Vector3(0, 1, 0);
+		public static Vector3 down => new Vector3(0, -1, 0);
+		public static Vector3 forward => new Vector3(0, 0, 1);
+		public static Vector3 back => new Vector3(0, 0, -1);
+		public static Vector3 right => new Vector3(1, 0, 0);
+		public static Vector3 left => new Vector3(-1, 0, 0);
+
+		public float sqrMagnitude => x * x + y * y + z * z;
+		public float magnitude => (float)Math.Sqrt(sqrMagnitude);
+		public Vector3 normalized => Normalize(this);
+
+		public static Vector3 Normalize(Vector3 v) { float m = v.magnitude; return m > 1e-5f ? v / m : zero; }
+		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
+		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
+		public static float Angle(Vector3 a, Vector3 b)
+		{
+			float d = (float)Math.Sqrt((double)a.sqrMagnitude * b.sqrMagnitude);
+			return d < 1e-15f ? 0 : (float)Math.Acos(Mathf.Clamp(Dot(a, b) / d, -1, 1)) * Mathf.Rad2Deg;
+		}
+		public static Vector3 Project(Vector3 v, Vector3 onNormal)
+		{
+			float s = Dot(onNormal, onNormal);
+			return s < 1e-15f ? zero : onNormal * (Dot(v, onNormal) / s);
+		}
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+		public static Vector3 operator *(float d, Vector3 a) => a * d;
+		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
+		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+		public override bool Equals(object o) => o is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
+		public override int GetHashCode() => HashCode.Combine(x, y, z);
+		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+	}
+}
