@@ -107,7 +107,7 @@ public class MWheel : MonoBehaviour
 		
 		Vector3 point = transform.TransformDirection(Vector3.down);
 		
-		RaycastHit hit = new RaycastHit();
+		hit = new RaycastHit();
 		// Ray length is suspensionRange plus wheelRadius, so a fully extended wheel still touches
 		// ground at the end of its travel.
 		if(Physics.Raycast(transform.position, point, out hit, suspensionRange + wheelRadius))
@@ -216,9 +216,6 @@ public class MWheel : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Reads the hit field, which CarUpdate never assigns because it declares its own local hit.
-	/// </summary>
 	public bool isGrounded()
 	{
 		return hit.collider != null;

@@ -322,8 +322,7 @@ public class inGameGui : MonoBehaviour
 
 
     /// <summary>
-    /// Swaps the pre-race panel for the HUD and runs the countdown; the race itself begins only
-    /// when StartRace is called.
+    /// Swaps the pre-race panel for the HUD and runs the countdown; the race begins when it ends.
     /// </summary>
     public void startCountDown()
     {
@@ -346,6 +345,7 @@ public class inGameGui : MonoBehaviour
         GameObject.Find("lbl_3").GetComponent<UITweener>().PlayForward();
 
         yield return new WaitForSeconds(3f);
+        StartRace();
     }
 
 
