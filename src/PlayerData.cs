@@ -281,7 +281,7 @@ public class PlayerData : MonoBehaviour
 				
 				// Pushes the lap count well above any running car so finishers rank by finishing
 				// order.
-				_lap = _lap + 10 + Globals.lastFinished;
+				_lap = _lap + 10 - Globals.lastFinished;
 				
 				if (_car.is_player)
 				{

@@ -299,7 +299,7 @@ public class RaceData : MonoBehaviour {
 			
 			if (dir > 180)
 			{
-				dir = 360 - dir;
+				dir -= 360;
 			}
 			
 			// Each waypoint needs a Waypoint component, or this line throws.
