@@ -8,24 +8,9 @@ using Xunit;
 
 public class GameTests
 {
-	static readonly StringWriter output = new StringWriter();
+	static StringWriter output { get { return FreshStart.output; } }
 
-	// A fresh program: own prefs file, Globals as at start, then Boot.
-	static void Fresh()
-	{
-		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "racing-tests.prefs");
-		File.Delete(PlayerPrefs.path);
-		PlayerPrefs.Reload();
-		Globals.level = 1; Globals.Reversed = false; Globals.loadingFrontScreen = true; Globals.soundEnabled = true;
-		Globals.chosenColor = 0; Globals.chosenModel = 0; Globals.RaceType = RaceData.RaceType.Championship;
-		Globals.raceIsOn = false; Globals.playerFinished = false; Globals.setVolume(1);
-		AudioListener.volume = 1; Time.timeScale = 1;
-		// The listener keeps a static "already have one" flag that a new process would not have.
-		typeof(AdmobAdListener).GetField("_instanceFound", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		output.GetStringBuilder().Clear();
-		Console.SetOut(output);
-		Program.Boot();
-	}
+	static void Fresh() { FreshStart.Boot(); }
 
 	static void Menu() { Fresh(); Program.Do("frames 420"); }
 	static void PickScreen() { Menu(); Program.Do("click btn_gotoPickScreen"); Program.Do("frames 2"); }

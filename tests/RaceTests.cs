@@ -7,7 +7,7 @@ using Xunit;
 
 public class RaceTests
 {
-	static readonly StringWriter output = new StringWriter();
+	static StringWriter output { get { return FreshStart.output; } }
 	static RaceData rd;
 	static MCar Car => rd.players[0];
 	static PlayerData PD => Car.pData;
@@ -33,20 +33,10 @@ public class RaceTests
 		c.rigidbody.velocity = c.rigidbody.angularVelocity = Vector3.zero;
 	}
 
-	// A fresh program (own prefs file, deleted unless kept; Globals as at start), booted to the main menu.
+	// A fresh program, booted to the main menu.
 	static void Boot(bool keepPrefs = false)
 	{
-		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "race-tests.prefs");
-		if (!keepPrefs) File.Delete(PlayerPrefs.path);
-		PlayerPrefs.Reload();
-		Globals.level = 1; Globals.Reversed = false; Globals.loadingFrontScreen = true; Globals.soundEnabled = true;
-		Globals.chosenColor = 0; Globals.chosenModel = 0; Globals.RaceType = RaceData.RaceType.Championship;
-		Globals.resetValues(); AudioListener.volume = 1; UnityEngine.Random.seed = 0;
-		UniversalInput.SkipKey = UniversalInput.PrevKey = UniversalInput.PauseKey = false;
-		typeof(AdmobAdListener).GetField("_instanceFound", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		output.GetStringBuilder().Clear();
-		Console.SetOut(output);
-		Program.Boot();
+		FreshStart.Boot(keepPrefs);
 		Do("frames 420");
 	}
 
