@@ -15,8 +15,6 @@ namespace UnityEngine
 		public static Color white => new Color(1, 1, 1);
 		public static Color black => new Color(0, 0, 0);
 		public static Color yellow => new Color(1, 0.92f, 0.016f);
-		public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-		public static Color clear => new Color(0, 0, 0, 0);
 
 		public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
 		public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity, Epsilon = float.Epsilon;
 
 		public static float Abs(float f) => Math.Abs(f);
 		public static int Abs(int i) => Math.Abs(i);
@@ -16,7 +15,6 @@ namespace UnityEngine
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Tan(float f) => (float)Math.Tan(f);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-		public static float Acos(float f) => (float)Math.Acos(f);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
@@ -26,7 +24,6 @@ namespace UnityEngine
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
 		public static float Floor(float f) => (float)Math.Floor(f);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
-		public static int RoundToInt(float f) => (int)Math.Round(f);
 		public static float Sign(float f) => f >= 0 ? 1 : -1;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
