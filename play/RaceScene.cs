@@ -76,7 +76,9 @@ public static partial class Scenes
 	static MCar RaceCar(string driver, int index)
 	{
 		GameObject car = Car("Car" + index);
-		car.AddComponent<Rigidbody>().mass = 1000;
+		Rigidbody rb = car.AddComponent<Rigidbody>();
+		rb.mass = 1000;
+		rb.centerOfMass = new Vector3(0, -0.2f, 0);
 		BoxCollider box = car.AddComponent<BoxCollider>();
 		box.center = new Vector3(0, 1f, 0);
 		box.size = new Vector3(1.8f, 0.8f, 4);
@@ -95,10 +97,10 @@ public static partial class Scenes
 			MWheel mw = w.AddComponent<MWheel>();
 			mw.wheelRadius = 0.35f;
 			mw.suspensionRange = 0.4f;
-			mw.suspensionForce = 60;
+			mw.suspensionForce = 200;
 			mw.sidewaysSlipVelocity = 10;
 			mw.sidewaysSlipForce = 40;
-			mw.sidewaysSlipFriction = 30;
+			mw.sidewaysSlipFriction = 10;
 			mw.frictionSmoothing = 0.1f;
 			m.wheels[i] = mw;
 		}

@@ -132,7 +132,7 @@ public class MCar : MonoBehaviour
 		}
 		else if (throttle != 0)
 		{
-			motorSpeed = Mathf.Clamp(motorSpeed + throttle * motorAccel * Time.fixedDeltaTime, -highSpeed / 3f, highSpeed);
+			motorSpeed = Mathf.Clamp(motorSpeed + throttle * motorAccel * Time.fixedDeltaTime, -highSpeed / 3f, boost && nitro > 0 ? highSpeed * 1.3f : highSpeed);
 		}
 		else
 		{

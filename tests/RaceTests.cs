@@ -117,8 +117,18 @@ public class RaceTests
 		Assert.InRange(Car.transform.position.x, -40f, -25f);
 		Assert.InRange(Car.transform.position.z, 99.5f, 100.5f);
 		Assert.True(Vector3.Distance(max, rd.players[1].transform.position) > 10);
-		Do("hold LeftShift", "frames 20", "release LeftShift");
-		Assert.InRange(Car.nitro, 90f, 93f);
+		// Nitro with the throttle held boosts past the top speed; full lock at that speed skids and
+		// smokes, turns the car left and adds no damage.
+		Do("hold LeftShift");
+		Until(() => Car.forwardSpeed > Car.highSpeed + 1, 200);
+		Assert.InRange(Car.nitro, 60f, 70f);
+		Do("hold LeftArrow");
+		Until(() => Car.smoke.gameObject.activeSelf, 30);
+		Assert.True(((AudioSource)typeof(CarCrashSnd).GetField("AS_skid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Car.crashSnd)).isPlaying);
+		Do("frames 90", "release LeftArrow", "release LeftShift");
+		Assert.True(Car.transform.position.z > 102);
+		Assert.Equal(0f, Car.damage);
+		Assert.True(Car.transform.up.y > 0.99f);
 		Do("release UpArrow", "hold DownArrow", "frames 10");
 		Assert.True(Lamp("StopLightL") > 0.9f);
 		Assert.Equal(0f, Lamp("ReverseLightL"));
@@ -127,12 +137,7 @@ public class RaceTests
 		Assert.Equal(0f, Lamp("StopLightR"));
 		Do("release DownArrow", "hold UpArrow");
 		Until(() => Car.forwardSpeed > 15, 300);
-		Do("hold RightArrow", "frames 3");
-		Assert.True(Car.smoke.gameObject.activeSelf);
-		Assert.True(((AudioSource)typeof(CarCrashSnd).GetField("AS_skid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Car.crashSnd)).isPlaying);
-		Do("frames 12", "release RightArrow", "release UpArrow");
-		Assert.InRange(Car.transform.eulerAngles.y, 100f, 170f);
-		Do("press B", "frames 100");
+		Do("release UpArrow", "press B", "frames 100");
 		Assert.False(Car.is_player);
 		Assert.True(Car.forwardSpeed > 15);
 		Do("press B", "frames 1");

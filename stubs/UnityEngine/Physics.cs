@@ -12,10 +12,19 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1f;
 		internal Vector3 force, torque; // summed since the last step, in newtons and newton-metres
+		Vector3? com;
+
+		// The centre of mass in local space, that the body turns about: its BoxCollider's centre unless set.
+		public Vector3 centerOfMass
+		{
+			get { BoxCollider bc = GetComponent<BoxCollider>(); return com ?? (bc != null ? bc.center : Vector3.zero); }
+			set { com = value; }
+		}
+		Vector3 Center { get { return transform.TransformPoint(centerOfMass); } }
 
 		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) { Add(f, Vector3.zero, mode); }
-		public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode mode = ForceMode.Force) { Add(f, Vector3.Cross(p - transform.position, f), mode); }
-		public Vector3 GetPointVelocity(Vector3 p) { return velocity + Vector3.Cross(angularVelocity, p - transform.position); }
+		public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode mode = ForceMode.Force) { Add(f, Vector3.Cross(p - Center, f), mode); }
+		public Vector3 GetPointVelocity(Vector3 p) { return velocity + Vector3.Cross(angularVelocity, p - Center); }
 
 		// Acceleration and VelocityChange ignore the mass: they act as f times the mass (force or impulse).
 		void Add(Vector3 f, Vector3 t, ForceMode mode)
@@ -50,7 +59,9 @@ namespace UnityEngine
 			if (w < 1e-4f) return;
 			Quaternion q = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
 			float n = Mathf.Sqrt(Quaternion.Dot(q, q)); // keep it unit length
+			Vector3 c = Center;
 			transform.rotation = new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+			transform.position += c - Center;
 		}
 	}
 
