@@ -53,10 +53,7 @@ public static partial class Scenes
 
 		GameObject rig = Make("CameraRig");
 		GameObject cam = Make("CameraObj", rig.transform, 0, 3, -8);
-		cam.AddComponent<Camera>();
-		HandHoldCameraFX fx = cam.AddComponent<HandHoldCameraFX>();
-		fx.drunkRotation = new Vector3(2, 2, 1);
-		fx.drunkPosition = new Vector3(0.2f, 0.2f, 0.2f);
+		HandHeldCamera(cam);
 		rig.AddComponent<CameraFollowAlt>();
 
 		InGameGui();

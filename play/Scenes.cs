@@ -7,7 +7,7 @@ public static partial class Scenes
 {
 	public static void Register()
 	{
-		Engine.SetBuildOrder("Loader", "MainMenu", "LoadingScreen", "carSelectionScreen", "Level1", "Level2", "Level3", "Level4", "WinscreenSR2");
+		Engine.SetBuildOrder("Loader", "MainMenu", "LoadingScreen", "carSelectionScreen", "Level1", "Level2", "Level3", "Level4", "WinscreenSR2", "FrontScreen3D");
 		Engine.Register("Loader", Loader);
 		Engine.Register("MainMenu", MainMenu);
 		Engine.Register("FrontScreen3D", MainMenu);
@@ -201,8 +201,16 @@ public static partial class Scenes
 	{
 		Car("Car").AddComponent<CarWinScreen>();
 		GameObject cam = Make("Camera", null, 0, 2, -8);
-		cam.AddComponent<Camera>();
-		cam.AddComponent<HandHoldCameraFX>();
+		HandHeldCamera(cam);
 		MenuButton("backToMain", "Main Menu", null);
+	}
+
+	// A camera with a small hand-held shake.
+	static void HandHeldCamera(GameObject cam)
+	{
+		cam.AddComponent<Camera>();
+		HandHoldCameraFX fx = cam.AddComponent<HandHoldCameraFX>();
+		fx.drunkRotation = new Vector3(2, 2, 1);
+		fx.drunkPosition = new Vector3(0.2f, 0.2f, 0.2f);
 	}
 }

@@ -18,9 +18,9 @@ public class LoadingControler : MonoBehaviour {
 	/// </summary>
 	IEnumerator Start()
 	{
-		// Restores the volume only when the "Sound" pref is 1 or missing; any other value leaves
-		// the volume as it was.
-		if(PlayerPrefs.GetInt("Sound", 1)==1) AudioListener.volume = 1;
+		// Restores the saved "Sound" choice, on when missing, to the volume and the sound buttons.
+		Globals.soundEnabled = PlayerPrefs.GetInt("Sound", 1)==1;
+		AudioListener.volume = Globals.soundEnabled ? 1 : 0;
 		
 		AdmobAd.Instance().LoadInterstitialAd(true);
 		AsyncOperation async = Application.LoadLevelAsync(2);
@@ -42,9 +42,7 @@ public class LoadingControler : MonoBehaviour {
 	
 	void NextStep() 
 	{
-		// step is already 1 on the first call, so loadingText1 is never shown; from the fifth call
-		// onward the last tip stays on screen.
-		step++;
+		// The first call shows loadingText1; from the fifth call onward the last tip stays on screen.
 		if(step>=0)
 		{
 			LoadingText.text = loadingText1;
@@ -65,5 +63,6 @@ public class LoadingControler : MonoBehaviour {
 		{
 			LoadingText.text = loadingText5;
 		}
+		step++;
 	}
 }

@@ -31,7 +31,7 @@ public class carSelectionMenu : MonoBehaviour {
 	{
 		Globals.RaceType = RaceData.RaceType.Championship;
 		
-		// An existing championship save gives a choice of new or continue; otherwise the race
+		// An existing championship save gives a choice of new or continue; otherwise a new one
 		// starts at once.
 		if (PlayerPrefs.GetInt("ChampLevel", 0) > 1)
 		{			
@@ -41,7 +41,7 @@ public class carSelectionMenu : MonoBehaviour {
 		}
 		else
 		{
-			Globals.StartRace();
+			StartNew();
 		}
 	}
 	

@@ -21,10 +21,10 @@ public class GameTests
 	public void Job1_BootRestoresVolumeShowsAdAndCyclesTips()
 	{
 		Fresh();
-		AudioListener.volume = 0.2f;
-		PlayerPrefs.SetInt("Sound", 1);
+		PlayerPrefs.SetInt("Sound", 0);
 		Program.Do("frames 1");
-		Assert.Equal(1f, AudioListener.volume);
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.False(Globals.soundEnabled);
 		string s = output.ToString();
 		Assert.Contains("AdmobAdListener - OnReceiveAdInterstitial() Fired.", s);
 		Assert.Contains("AdmobAdListener - OnPresentScreenInterstitial() Fired.", s);
@@ -33,7 +33,7 @@ public class GameTests
 		Assert.Contains("OnDismissScreenInterstitial() Fired.", output.ToString());
 		Assert.Equal("Loading...", Get<UILabel>("LoadingText").text);
 		Program.Do("frames 20");
-		Assert.Equal("Tip: LeftShift fires the nitro", Get<UILabel>("LoadingText").text);
+		Assert.Equal("Tip: hold the arrows or WASD to drive", Get<UILabel>("LoadingText").text);
 		Program.Do("frames 45");
 		Assert.Equal("LoadingScreen", Application.loadedLevelName);
 	}
@@ -80,6 +80,11 @@ public class GameTests
 		Assert.Equal("Sound: Off", Get<btnScript>("btn_soundToggle").txtMesh.text);
 		Program.Do("click btn_playerColorNext");
 		Assert.Equal(1, Globals.chosenColor);
+		Program.Do("click btn_backToMain");
+		Program.Do("frames 2");
+		Program.Do("click btn_restart");
+		Program.Do("frames 1");
+		Assert.Equal("FrontScreen3D", Application.loadedLevelName);
 		Program.Do("click btn_gotoPickScreen");
 		Program.Do("frames 1");
 		Assert.Equal("carSelectionScreen", Application.loadedLevelName);
@@ -140,12 +145,15 @@ public class GameTests
 		Assert.True(car.FindChild("Lights").FindChild("LightsCar3").gameObject.activeSelf);
 		Assert.False(car.FindChild("Lights").FindChild("LightsCar1").gameObject.activeSelf);
 		Assert.Equal(1, Globals.level);
+		Transform cam = GameObject.Find("Camera").transform;
+		Vector3 p = cam.localPosition;
 		Transform flare = GameObject.Find("StopLightL").transform.FindChild("flareObj");
 		float s1 = flare.localScale.x;
 		Program.Do("frames 2");
 		Assert.True(flare.localScale.x < s1 - 0.1f);
 		Program.Do("frames 10");
 		Assert.Equal(0f, flare.localScale.x, 3);
+		Assert.NotEqual(p, cam.localPosition);
 	}
 
 	[Fact]

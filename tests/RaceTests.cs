@@ -216,7 +216,10 @@ public class RaceTests
 	[Fact]
 	public void Job13_ChampionshipWinSavesLossDoesNotContinueResumes()
 	{
-		Race("btnChampionship", 0);
+		// With no save the championship is a new one: track 1, forward, whatever was picked before.
+		Race("btnSingleRace,btnDirection,btnChampionship", 0);
+		Assert.Equal("Level1", Application.loadedLevelName);
+		Assert.False(rd.reversed);
 		Go();
 		Finish();
 		Assert.True(Gui.WonChamp.activeSelf);
