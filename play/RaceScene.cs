@@ -75,6 +75,8 @@ public static partial class Scenes
 		GameObject car = Car("Car" + index);
 		Rigidbody rb = car.AddComponent<Rigidbody>();
 		rb.mass = 1000;
+		// The centre of mass near the ground that the wheels touch, with stiff springs and little grip
+		// once a wheel slides, keeps the car on its wheels in a full-lock turn.
 		rb.centerOfMass = new Vector3(0, -0.2f, 0);
 		BoxCollider box = car.AddComponent<BoxCollider>();
 		box.center = new Vector3(0, 1f, 0);
