@@ -64,8 +64,11 @@ public class CarCrashSnd : MonoBehaviour
         {
             if (_car.nitroUsing > 0)
             {
-                if (!AS_nitro.isPlaying)
+                if (!AS_nitro.isPlaying && Globals.soundEnabled)
+                {
+                    AS_nitro.clip = nitroSnd;
                     AS_nitro.Play();
+                }
             }
             else
             {
@@ -73,6 +76,7 @@ public class CarCrashSnd : MonoBehaviour
                 if (AS_nitro.isPlaying && AS_nitro.clip != nitroStop)
                 {
                     AS_nitro.Stop();
+                    AS_nitro.clip = nitroStop;
                     AS_nitro.PlayOneShot(nitroStop);
                 }
             }
@@ -120,7 +124,7 @@ public class CarCrashSnd : MonoBehaviour
             if (!AS_skid.isPlaying)
             {
                 AS_skid.clip = Skid;
-                AS_skid.volume = 0.2f;
+                AS_skid.volume = skidVol = 0.2f;
                 AS_skid.Play();
             }
         }
@@ -135,6 +139,7 @@ public class CarCrashSnd : MonoBehaviour
 
     public void playNitroEmpty()
     {
-        AS_nitro.PlayOneShot(nitroStop);
+        if (Globals.soundEnabled)
+            AS_nitro.PlayOneShot(nitroStop);
     }
 }

@@ -175,7 +175,7 @@ public class MWheel : MonoBehaviour
 			{
 				// When the car is dead the forward friction is applied again with the opposite
 				// sign, which cancels it, so the wheel stops driving or braking the car.
-				parent.AddForceAtPosition(-vForwardF/10.0f, hit.point, ForceMode.Acceleration);
+				parent.AddForceAtPosition(-vForwardF * slopeReduce/10.0f, hit.point, ForceMode.Acceleration);
 			}
 			
 			// The ground body, if it has one, gets an opposite push at a sixth of the car's scale.
@@ -209,8 +209,8 @@ public class MWheel : MonoBehaviour
 		
 		graphic.transform.Rotate((speed/wheelCircumference)*360.0f*Time.fixedDeltaTime,0,0);
 		
-		// Smoke is emitted when the wheel slips hard either sideways or forward.
-		if(Mathf.Abs(sideSlip) > 2.5f || forwardSlip > 1.5f)
+		// Smoke is emitted when the grounded wheel slips hard either sideways or forward.
+		if(isGrounded() && (Mathf.Abs(sideSlip) > 2.5f || forwardSlip > 1.5f))
 		{
 			car.shootSmoke(hit.point, 1);
 		}

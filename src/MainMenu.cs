@@ -19,9 +19,8 @@ public class MainMenu : MonoBehaviour
 		if (animating)
 		{
 			cAnim += Time.deltaTime;
-			// The intro animation is stopped once, in a 0.2 second window after about 1.6 seconds;
-			// a frame long enough to skip the window leaves it playing.
-			if (cAnim > 1.6f && cAnim < 1.8f)
+			// The intro animation is stopped once, on the first frame after 1.6 seconds.
+			if (cAnim > 1.6f)
 			{
 				ani.Stop();
 				animating = false;

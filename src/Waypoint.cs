@@ -53,7 +53,7 @@ public class Waypoint : MonoBehaviour
 					pasIndex = 0;
 				}
 				
-				float prevDir = MathExt.Atan2Deg(wMaster.waypoints[index].position.x - wMaster.waypoints[pasIndex].position.x, wMaster.waypoints[index].position.z - wMaster.waypoints[pasIndex].position.z);
+				float prevDir = MathExt.Atan2Deg(wMaster.waypoints[pasIndex].position.x - wMaster.waypoints[index].position.x, wMaster.waypoints[pasIndex].position.z - wMaster.waypoints[index].position.z);
 				
 				_nextDir = prevDir;
 				 

@@ -137,7 +137,7 @@ public class inGameGui : MonoBehaviour
         while (c.a > 0)
         {
             yield return null;
-            c.a -= Time.deltaTime;
+            c.a -= Time.deltaTime / t;
             spr.color = c;
         }
     }
@@ -192,11 +192,11 @@ public class inGameGui : MonoBehaviour
 
         if ((Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown("p") || UniversalInput.PauseKey))
         {
-            // Pausing is ignored before the start and after the player finishes; PauseKey stays
-            // set until a pause is accepted.
+            // Pausing is ignored before the start and after the player finishes; a PauseKey press
+            // is used up either way.
+            UniversalInput.PauseKey = false;
             if (Globals.raceIsOn && !Globals.playerFinished)
             {
-                UniversalInput.PauseKey = false;
                 if (Globals.paused())
                 {
                     Globals.unpause(false);
@@ -260,6 +260,7 @@ public class inGameGui : MonoBehaviour
         timeScl = timeScl>100?100:timeScl;
 
         Time.timeScale = timeScl;	// change our timeScale to the time factor (for slowmo and pause)
+        paused = Globals.paused();
         Pause = paused;
 
         // update gui

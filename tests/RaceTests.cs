@@ -124,11 +124,18 @@ public class RaceTests
 		Assert.InRange(Car.nitro, 60f, 70f);
 		Do("hold LeftArrow");
 		Until(() => Car.smoke.gameObject.activeSelf, 30);
-		Assert.True(((AudioSource)typeof(CarCrashSnd).GetField("AS_skid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Car.crashSnd)).isPlaying);
+		AudioSource skid = (AudioSource)typeof(CarCrashSnd).GetField("AS_skid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Car.crashSnd);
+		Assert.True(skid.isPlaying);
 		Do("frames 90", "release LeftArrow", "release LeftShift");
+		int mark = Out.Length;
 		Assert.True(Car.transform.position.z > 102);
 		Assert.Equal(0f, Car.damage);
 		Assert.True(Car.transform.up.y > 0.99f);
+		// Once the smoke is gone the skid has stopped, and the nitro's stop sound played once.
+		Do("frames 20");
+		Assert.False(Car.smoke.gameObject.activeSelf);
+		Assert.False(skid.isPlaying);
+		Assert.Single(Out.Substring(mark).Split('\n'), l => l == "sound: nitroStop");
 		Do("release UpArrow", "hold DownArrow", "frames 10");
 		Assert.True(Lamp("StopLightL") > 0.9f);
 		Assert.Equal(0f, Lamp("ReverseLightL"));

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's audio: there is no speaker here, so a clip that starts prints a line
-// "sound: NAME"; isPlaying lasts until Stop or the clip's length runs out.
+// "sound: NAME"; isPlaying lasts until Stop or the length of the last clip started (one-shots too)
+// runs out.
 using System;
 
 namespace UnityEngine
@@ -28,7 +29,12 @@ namespace UnityEngine
 			until = Time.realtimeSinceStartup + clip.length;
 		}
 		public void Stop() { until = -1f; }
-		public void PlayOneShot(AudioClip c, float volumeScale = 1f) { if (c != null) Console.WriteLine("sound: " + c.name); }
+		public void PlayOneShot(AudioClip c, float volumeScale = 1f)
+		{
+			if (c == null) return;
+			Console.WriteLine("sound: " + c.name);
+			until = Math.Max(until, Time.realtimeSinceStartup + c.length);
+		}
 	}
 
 	public static class AudioListener
