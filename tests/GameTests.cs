@@ -18,7 +18,7 @@ public class GameTests
 	static Material[] CarMats(Transform car) { return car.FindChild("CarGraphics").renderer.materials; }
 
 	[Fact]
-	public void Job1_BootRestoresVolumeShowsAdAndCyclesTips()
+	public void BootRestoresVolumeShowsAdAndCyclesTips()
 	{
 		Fresh();
 		PlayerPrefs.SetInt("Sound", 0);
@@ -39,7 +39,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job2_LoadingScreenFirstPassThenRacePass()
+	public void LoadingScreenFirstPassThenRacePass()
 	{
 		Fresh();
 		Program.Do("frames 202");
@@ -58,7 +58,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job3_FrontMenuIntroCameraAndButtons()
+	public void FrontMenuIntroCameraAndButtons()
 	{
 		Menu();
 		Animation intro = Get<Animation>("MainMenu");
@@ -91,7 +91,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job4_CarSelectionChoicesAndLevelStart()
+	public void CarSelectionChoicesAndLevelStart()
 	{
 		PickScreen();
 		Transform car = Get<BikeSelectionRoom>("BikeSelectionRoom").car;
@@ -130,7 +130,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job5_WinScreenShowsChosenCarAndFadesLights()
+	public void WinScreenShowsChosenCarAndFadesLights()
 	{
 		PickScreen();
 		Program.Do("click btnNextCar");
@@ -157,7 +157,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void Job6_Helpers()
+	public void HelpersMathVisibilityObjectListVolumeAndMinimaps()
 	{
 		Fresh();
 		Assert.Equal(270f, MathExt.Atan2Deg(-1, 0), 3);

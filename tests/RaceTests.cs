@@ -64,7 +64,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job7_GridColoursDecalsAndLaps()
+	public void GridColoursDecalsAndLaps()
 	{
 		Race("btnNextColor,btnNextCar,btnSingleRace");
 		for (int i = 0; i < 5; i++)
@@ -83,7 +83,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job8_IntroShakesUntilAKeyThenCountdownStartsTheRace()
+	public void IntroShakesUntilAKeyThenCountdownStartsTheRace()
 	{
 		Race();
 		Transform cam = GameObject.Find("CameraObj").transform;
@@ -108,7 +108,7 @@ public class RaceTests
 	static float Lamp(string n) { return Car.transform.FindChild("Lights").FindChild("LightsCar1").FindChild(n).GetComponent<Light>().intensity; }
 
 	[Fact]
-	public void Job9_ThrottleBrakeReverseSteerNitroAutopilot()
+	public void ThrottleBrakeReverseSteerNitroAutopilot()
 	{
 		Race();
 		Go();
@@ -152,7 +152,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job10_LapsTimesPositionsHudNeedleAndMinimap()
+	public void LapsTimesPositionsHudNeedleAndMinimap()
 	{
 		Race();
 		Go();
@@ -178,7 +178,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job11_CameraViewsObstacleAndNitroView()
+	public void CameraViewsObstacleAndNitroView()
 	{
 		Race();
 		Go();
@@ -203,7 +203,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job12_FinishNotificationsTableAndEndScreen()
+	public void FinishNotificationsTableAndEndScreen()
 	{
 		Race();
 		Go();
@@ -221,7 +221,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job13_ChampionshipWinSavesLossDoesNotContinueResumes()
+	public void ChampionshipWinSavesLossDoesNotContinueResumes()
 	{
 		// With no save the championship is a new one: track 1, forward, whatever was picked before.
 		Race("btnSingleRace,btnDirection,btnChampionship", 0);
@@ -245,7 +245,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job14_TimeTrialClockRedFailAndNewRecord()
+	public void TimeTrialClockRedFailAndNewRecord()
 	{
 		Race("btnTimeTrial");
 		Assert.Equal(115f, rd.raceTime);
@@ -274,7 +274,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job15_PlayerLapBehindIsEliminated()
+	public void PlayerLapBehindIsEliminated()
 	{
 		Race("btnElimination");
 		Assert.Equal(4, Globals.numberOfLaps);
@@ -295,7 +295,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job16_CrashAddsDamageAndWrecksThePlayer()
+	public void CrashAddsDamageAndWrecksThePlayer()
 	{
 		Race("btnTimeTrial");
 		Go();
@@ -313,7 +313,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job17_PowerupsRefillRepairAndRespawn()
+	public void PowerupsRefillRepairAndRespawn()
 	{
 		Race();
 		Go();
@@ -336,7 +336,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job18_PauseRampsTimeShowsMenuDimsHudAndResumes()
+	public void PauseRampsTimeShowsMenuDimsHudAndResumes()
 	{
 		Race();
 		Go();
@@ -360,7 +360,7 @@ public class RaceTests
 	static void ShowEnd() { Do("frames 1"); Gui._EndScreen.gameObject.SetActive(true); }
 
 	[Fact]
-	public void Job19_InGameButtons()
+	public void InGameButtons()
 	{
 		Race("btnSingleRace", 4);
 		Go();
@@ -396,7 +396,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Job20_LevelKeysAndTouchFlags()
+	public void LevelKeysAndTouchFlags()
 	{
 		Race("btnSingleRace", 2);
 		Do("press F1", "frames 1");
