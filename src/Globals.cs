@@ -113,10 +113,6 @@ public static class Globals
         {
             return;
         }
-        RaceData gm = GameObject.Find("WaypointMaster").GetComponent<RaceData>();
-
-        GameObject HUD = GameObject.Find("_InGameGUI");
-
         _inGameGui.FinishedRace();
     }
 

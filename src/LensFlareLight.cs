@@ -51,20 +51,17 @@ public class LensFlareLight : MonoBehaviour
             _flare.transform.LookAt(Globals.mainCamera);
 			
             // intenzita podla toho, kde je svetlo oproti kamere
-            float dot = Vector3.Dot(Globals.mainCamera.forward, -transform.forward);
-
-            _dirIntensity = dot;
+            _dirIntensity = Vector3.Dot(Globals.mainCamera.forward, -transform.forward);
 
             // Does nothing, because it assigns _intensity to itself.
             setIntensity(_intensity);
 
             float finalInt = _intensity * _dirIntensity;
 
-            float FlareAm = finalInt;
             flareCol = _flare.renderer.material.GetColor("_TintColor");
 
             // Set Tint, Tint scale
-            flareCol.a = FlareAm;
+            flareCol.a = finalInt;
             // Flare size and alpha both follow the facing factor and the switch level.
             _flare.localScale = new Vector3(finalInt, finalInt, finalInt);
             _flare.renderer.material.SetColor("_TintColor", flareCol);

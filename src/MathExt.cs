@@ -33,14 +33,12 @@ public static class MathExt
 	/// </summary>
 	public static float DistanceFromLine(Vector2 P, Vector2 A, Vector2 B)
 	{
-		float dist = Mathf.Abs((B.x - A.x)*(A.y - P.y) - (A.x - P.x)*(B.y - A.y))/Mathf.Sqrt(Mathf.Pow(B.x-A.x, 2) + Mathf.Pow(B.y-A.y, 2));
-		return dist;
+		return Mathf.Abs((B.x - A.x)*(A.y - P.y) - (A.x - P.x)*(B.y - A.y))/Mathf.Sqrt(Mathf.Pow(B.x-A.x, 2) + Mathf.Pow(B.y-A.y, 2));
 	}
 	
 	public static float DistanceFromLine(float Px, float Py, float Ax, float Ay, float Bx, float By)
 	{
-		float dist = Mathf.Abs((Bx - Ax)*(Ay - Py) - (Ax - Px)*(By - Ay))/Mathf.Sqrt(Mathf.Pow(Bx-Ax, 2) + Mathf.Pow(By-Ay, 2));
-		return dist;
+		return Mathf.Abs((Bx - Ax)*(Ay - Py) - (Ax - Px)*(By - Ay))/Mathf.Sqrt(Mathf.Pow(Bx-Ax, 2) + Mathf.Pow(By-Ay, 2));
 	}
 
 	public static float Atan2Deg(float y, float x)
@@ -53,18 +51,18 @@ public static class MathExt
 	}
 
 	/// <summary>
-	/// The argument is in seconds despite its name; output is minutes:seconds:hundredths, e.g.
+	/// The argument is in seconds; output is minutes:seconds:hundredths, e.g.
 	/// 83.456 gives "01:23:45". Negative input shows dashes.
 	/// </summary>
-	public static string formatTime(float milliseconds)
+	public static string formatTime(float seconds)
 	{
-		if (milliseconds < 0)
+		if (seconds < 0)
 		{
 			return "--:--:--";
 		}
 		
-		int millis = Mathf.FloorToInt(milliseconds * 1000);
-		int t_sec = (int)(millis / 1000);
+		int millis = Mathf.FloorToInt(seconds * 1000);
+		int t_sec = millis / 1000;
 		millis %= 1000;
 		int t_min = t_sec / 60;
 		t_sec %= 60;

@@ -105,8 +105,7 @@ public class inGameGui : MonoBehaviour
         if (_raceData.raceType == RaceData.RaceType.TimeTrial)
         {
             _lblPosSuf.text = "TIME";
-            string strTime = MathExt.formatTime(_raceData.raceTime);
-            _lblPos.text = strTime;
+            _lblPos.text = MathExt.formatTime(_raceData.raceTime);
             _lblPos.pivot = UIWidget.Pivot.Bottom;
             _lblPos.SetAnchor(_lblPos.rightAnchor.target.gameObject, 0, 0, 1, 1);
             _lblPosTotal.enabled = false;
@@ -156,8 +155,7 @@ public class inGameGui : MonoBehaviour
             rot *= 0.5f;
             rot = Mathf.Clamp(rot, -4, 4);
             rot *= Mathf.Abs(_raceData.players[0].forwardSpeed / 30f);
-            Vector3 v = new Vector3(0, 0, rot);
-            gameGuiHolder.transform.localEulerAngles = v;
+            gameGuiHolder.transform.localEulerAngles = new Vector3(0, 0, rot);
         }
         else
             gameGuiHolder.transform.localEulerAngles = Vector3.zero;
@@ -271,14 +269,11 @@ public class inGameGui : MonoBehaviour
         if (_raceData.players[0].pData == null) { Debug.Log("_raceData.players[0].pData NULL"); }
         if (MathExt.formatTime(_raceData.players[0].pData.raceTime) == null) { Debug.Log("MathExt.formatTime(_raceData.players[0].pData.raceTime) NULL"); }
 
-        string strPlayerTime = MathExt.formatTime(_raceData.players[0].pData.raceTime);
-        _lblTime.text = strPlayerTime;
+        _lblTime.text = MathExt.formatTime(_raceData.players[0].pData.raceTime);
         _lblNitro.text = "Nitro: " + Mathf.FloorToInt(_raceData.players[0].nitro) + "%";
         _NitroBar.value = _raceData.players[0].nitro / 100f;
-        string plLap = MathExt.formatTime(_raceData.players[0].pData.lapTime);
-        _lblLapTime.text = plLap;
-        string plbLap = MathExt.formatTime(_raceData.players[0].pData.bestLap);
-        _lblBest.text = plbLap;
+        _lblLapTime.text = MathExt.formatTime(_raceData.players[0].pData.lapTime);
+        _lblBest.text = MathExt.formatTime(_raceData.players[0].pData.bestLap);
         _lblDamage.text = "Health : " + (100 - Mathf.FloorToInt(_raceData.players[0].damage));
         _HpBar.value = 1f-(_raceData.players[0].damage / 100f);
         int lap = _raceData.players[0].pData.lap;
@@ -286,7 +281,7 @@ public class inGameGui : MonoBehaviour
         // and the lap after the finish never read 0 or past the total.
         if (lap < 1) lap = 1;
         if (lap > Globals.numberOfLaps) lap = Globals.numberOfLaps;
-        if ((bool)_lblPlayerLap) _lblPlayerLap.text = "Lap " + lap + "/" + _raceData.numberOfLaps;
+        if (_lblPlayerLap) _lblPlayerLap.text = "Lap " + lap + "/" + _raceData.numberOfLaps;
 
         if (_raceData.raceType == RaceData.RaceType.TimeTrial)
         {
