@@ -108,43 +108,43 @@ public class RaceData : MonoBehaviour {
 			{
 				bool overlap = true;
 				
-				int cc = 0;
+				int colorIndex = 0;
 				while (overlap)
 				{
 					// The loop redraws until the colour is free of both the player's and earlier
 					// AI picks, so it never ends if fewer free colours remain than AI cars.
-					cc = Mathf.FloorToInt(Random.value*Globals.playerColors.Length);
+					colorIndex = Mathf.FloorToInt(Random.value*Globals.playerColors.Length);
 					overlap = false;
-					for (int j = 0; j<4; j++)
+					for (int j = 0; j<colorsAlreadySet.Length; j++)
 					{
-						if (cc == colorsAlreadySet[j] || cc == Globals.chosenColor)
+						if (colorIndex == colorsAlreadySet[j] || colorIndex == Globals.chosenColor)
 						{
 							overlap = true;
 						}
 					}
 					// The slot is written on every draw, rejected ones too, but the accepted draw
 					// is always the last write.
-					colorsAlreadySet[(i-1)] = cc;
+					colorsAlreadySet[(i-1)] = colorIndex;
 				}
 				
 				overlap = true;
-				int dd = 0;
+				int decalIndex = 0;
 				
 				while (overlap)
 				{
-					dd = Mathf.FloorToInt(Random.value*Globals.playerDecals.Length);
+					decalIndex = Mathf.FloorToInt(Random.value*Globals.playerDecals.Length);
 					overlap = false;
-					for (int j = 0; j<4; j++)
+					for (int j = 0; j<decalsAlreadySet.Length; j++)
 					{
-						if (dd == decalsAlreadySet[j] || dd == Globals.chosenModel)
+						if (decalIndex == decalsAlreadySet[j] || decalIndex == Globals.chosenModel)
 						{
 							overlap = true;
 						}
 					}
-					decalsAlreadySet[(i-1)] = dd;
+					decalsAlreadySet[(i-1)] = decalIndex;
 				}
 				
-				players[i].SetColor(Globals.playerColors[cc], Globals.playerDecals[dd], dd);
+				players[i].SetColor(Globals.playerColors[colorIndex], Globals.playerDecals[decalIndex], decalIndex);
 				players[i].transform.position = startPos[i].position;
 				players[i].transform.rotation = startPos[i].rotation;
 			}
@@ -331,22 +331,22 @@ public class RaceData : MonoBehaviour {
 	
 	void calculateTrackLength ()
 	{
-		float tLenght = 0;
+		float length = 0;
 		
 		for (int i=0; i < waypoints.Length; i++)
 		{
 			if (i == waypoints.Length-1)
 			{
-				tLenght += Vector3.Distance(waypoints[i].position, waypoints[0].position);
+				length += Vector3.Distance(waypoints[i].position, waypoints[0].position);
 			}
 			else
 			{
-				tLenght += Vector3.Distance(waypoints[i].position, waypoints[i+1].position);
+				length += Vector3.Distance(waypoints[i].position, waypoints[i+1].position);
 			}
 		}
 		
 		// The loop length including the closing segment is scaled by 60/54.
-		trackLength = tLenght * 60/54;
+		trackLength = length * 60/54;
 	}
 	
 	/// <summary>
@@ -356,8 +356,8 @@ public class RaceData : MonoBehaviour {
 	{
 		if (raceType == RaceType.Elimination)
 		{
-			int playerPostion = -1;
-			int playerLast = -1;
+			int lastPlaced = -1;
+			int nextToLast = -1;
 			
 			bool eliminate = true;
 			
@@ -365,12 +365,12 @@ public class RaceData : MonoBehaviour {
 			{
 				if (positions[i] == Globals.numberOfPlayers)
 				{
-					playerPostion = i;
+					lastPlaced = i;
 				}
 				
 				if (positions[i] == Globals.numberOfPlayers - 1)
 				{
-					playerLast = i;
+					nextToLast = i;
 				}
 				
 				if (players[i].pData.lap <=0)
@@ -383,14 +383,14 @@ public class RaceData : MonoBehaviour {
 			{
 				// The last-placed car is dropped only when it is a lap behind the car one place
 				// ahead; at equal laps no one is removed.
-				if (players[playerPostion].pData.lap < players[playerLast].pData.lap)
+				if (players[lastPlaced].pData.lap < players[nextToLast].pData.lap)
 				{
-					players[playerPostion].dead = true;
+					players[lastPlaced].dead = true;
 					Globals.numberOfPlayers--;
 					
-					Globals._inGameGui.DisplayNotification(players[playerPostion]._DriverName + " Eliminated!", Color.red, true);
+					Globals._inGameGui.DisplayNotification(players[lastPlaced]._DriverName + " Eliminated!", Color.red, true);
 					
-					if (playerPostion == 0)
+					if (lastPlaced == 0)
 					{
 						// Index 0 is the human player, so the player being eliminated ends their
 						// race.
