@@ -59,10 +59,6 @@ using UnityEngine;
 
         private Camera _cam;
 
-        public CameraFollowAlt()
-        {
-        }
-
         void Start()
         {
             // Every new camera starts in intro mode; the first key press leaves it and starts the
@@ -281,21 +277,21 @@ using UnityEngine;
                     }
                 }
 
-                // Example: speed 100 with full nitro gives ff 1, so FOV 75; ff 0 restores 60.
-                float ff = (_car.forwardSpeed / 100f) * nitroFovTime;
+                // Example: speed 100 with full nitro gives nitroAmount 1, so FOV 75; 0 restores 60.
+                float nitroAmount = (_car.forwardSpeed / 100f) * nitroFovTime;
 
-                if (_lastAm != ff)
+                if (_lastNitroAmount != nitroAmount)
                 {
-                    _cam.fieldOfView = 60f + 15f * ff;
-                    Globals._inGameGui.updateNitroLines(ff);
+                    _cam.fieldOfView = 60f + 15f * nitroAmount;
+                    Globals._inGameGui.updateNitroLines(nitroAmount);
                 }
-                // Nitro lines are hidden once, on the frame ff drops to zero.
-                if (_lastAm != 0 && ff == 0)
+                // Nitro lines are hidden once, on the frame nitroAmount drops to zero.
+                if (_lastNitroAmount != 0 && nitroAmount == 0)
                 {
                     Globals._inGameGui.disableNitroLines();
                 }
 
-                _lastAm = ff;
+                _lastNitroAmount = nitroAmount;
             }
             else if (cameraView == camType.Hood)
             {
@@ -308,7 +304,7 @@ using UnityEngine;
         }
 
         /// <summary>
-        /// Last ff value, kept to skip FOV and HUD updates while it stays the same.
+        /// Last nitroAmount, kept to skip FOV and HUD updates while it stays the same.
         /// </summary>
-        private float _lastAm = 0f;
+        private float _lastNitroAmount = 0f;
     }

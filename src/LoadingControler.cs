@@ -10,7 +10,7 @@ public class LoadingControler : MonoBehaviour {
 	public string loadingText4;
 	public string loadingText5;
 	public UILabel LoadingText;
-	private float Val = 0;
+	private float elapsed = 0;
 	public int chnagetime = 3;
 	/// <summary>
 	/// Loads scene index 2 in the background while tips cycle; the interstitial ad is requested
@@ -32,10 +32,10 @@ public class LoadingControler : MonoBehaviour {
 	void Update ()
 	{
 		// Shows the next tip every chnagetime seconds.
-		Val += Time.deltaTime;
-		if(Val>=chnagetime)
+		elapsed += Time.deltaTime;
+		if(elapsed>=chnagetime)
 		{
-			Val=0;
+			elapsed=0;
 			NextStep();
 		}
 	}

@@ -103,14 +103,14 @@ public class MWheel : MonoBehaviour
 	/// </summary>
 	public void CarUpdate()
 	{
-		float w = graphic.transform.position.y;
+		float graphicY = graphic.transform.position.y;
 		
-		Vector3 point = transform.TransformDirection(Vector3.down);
+		Vector3 down = transform.TransformDirection(Vector3.down);
 		
 		hit = new RaycastHit();
 		// Ray length is suspensionRange plus wheelRadius, so a fully extended wheel still touches
 		// ground at the end of its travel.
-		if(Physics.Raycast(transform.position, point, out hit, suspensionRange + wheelRadius))
+		if(Physics.Raycast(transform.position, down, out hit, suspensionRange + wheelRadius))
 		{
 			Vector3 localVelocity = transform.InverseTransformDirection(parent.GetPointVelocity(hit.point));
 			
@@ -118,7 +118,7 @@ public class MWheel : MonoBehaviour
 			// 0.5, radius 0.5, distance 0.75 gives 0.25.
 			float compression = 1.0f - hit.distance/(suspensionRange+wheelRadius);
 			
-			Vector3 suspForce = -point * compression * suspensionForce;
+			Vector3 suspForce = -down * compression * suspensionForce;
 			
 			
 			Vector3 suspDamp = new Vector3(localVelocity.x, localVelocity.y, localVelocity.z);
@@ -130,19 +130,19 @@ public class MWheel : MonoBehaviour
 			
 			// Difference between the ground speed at the contact point and the wheel's spin speed;
 			// friction pushes to close this gap.
-			float newSpeed = (localVelocity.z - speed);
+			float speedDifference = (localVelocity.z - speed);
 			
 			// Slip blends friction from the static value toward the slip value; squaring makes a
 			// slip of 0.5 move only a quarter of the way.
 			float targetForwardFriction = Mathf.Lerp(forwardFriction, forwardSlipFriction, forwardSlip * forwardSlip); //apply static/slip friction if it's time
 			float targetForwardFrictionCompensated = Mathf.Lerp(targetForwardFriction, targetForwardFriction * compression * 1.0f, compressionFrictionFactor); //and compensate for suspension compression
 			
-			// A zero or negative frrictionSmoothing skips smoothing and also avoids dividing by
+			// A zero or negative frictionSmoothing skips smoothing and also avoids dividing by
 			// zero.
 			usedForwardFriction = (frictionSmoothing <= 0) ? (targetForwardFrictionCompensated) : (Mathf.Lerp (usedForwardFriction, targetForwardFrictionCompensated, Time.fixedDeltaTime/frictionSmoothing)); //smooth friction values with time
 			
-			Vector3 vForwardF = transform.TransformDirection(new Vector3(0,0,newSpeed*-1.0f))*(usedForwardFriction);
-			forwardSlip = Mathf.Lerp(vForwardF.magnitude/forwardSlipForce, newSpeed/forwardSlipVelocity, forwardStiffnessFactor);
+			Vector3 vForwardF = transform.TransformDirection(new Vector3(0,0,speedDifference*-1.0f))*(usedForwardFriction);
+			forwardSlip = Mathf.Lerp(vForwardF.magnitude/forwardSlipForce, speedDifference/forwardSlipVelocity, forwardStiffnessFactor);
 			
 			sidewaysDifference = localVelocity.x;
 			
@@ -185,26 +185,26 @@ public class MWheel : MonoBehaviour
 			{
 				// A driven wheel feeds the friction back to the motor instead of spinning freely;
 				// only a wheel that is not driven changes its own speed.
-				car.AddForceOnMotor(newSpeed * usedForwardFriction * Time.fixedDeltaTime);
+				car.AddForceOnMotor(speedDifference * usedForwardFriction * Time.fixedDeltaTime);
 			}
 			else
 			{
-				speed += newSpeed;
+				speed += speedDifference;
 			}
 						
-			graphic.position = transform.position + point * (hit.distance - wheelRadius);
+			graphic.position = transform.position + down * (hit.distance - wheelRadius);
 		}
 		else
 		{
-			graphic.position = transform.position + point * suspensionRange;
+			graphic.position = transform.position + down * suspensionRange;
 		}
 		
 		// Each step moves the visual wheel's height 20% of the way to its target, so it does not
 		// jump over bumps.
-		w = w + (graphic.position.y - w)*0.2f;
+		graphicY = graphicY + (graphic.position.y - graphicY)*0.2f;
 		
 		Vector3 position = graphic.position;
-		position.y = w;
+		position.y = graphicY;
 		graphic.position = position;
 		
 		graphic.transform.Rotate((speed/wheelCircumference)*360.0f*Time.fixedDeltaTime,0,0);

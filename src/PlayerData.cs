@@ -25,7 +25,7 @@ public class PlayerData : MonoBehaviour
 	protected MCar _car;
 
 	
-	protected GameObject go;
+	protected GameObject helper;
 	public Transform currentWP;
 	protected Transform prevWP;
 	
@@ -121,7 +121,7 @@ public class PlayerData : MonoBehaviour
 	void Start()
 	{		
 		_raceData = GameObject.FindGameObjectWithTag("WaypointMaster").GetComponent<RaceData>();
-		go = GameObject.Find("DummyHelper");
+		helper = GameObject.Find("DummyHelper");
 		_car = transform.GetComponent<MCar>();
 		// In a time trial only the player's car stays active.
 		if (_raceData.raceType == RaceData.RaceType.TimeTrial && !_car.is_player)
@@ -135,8 +135,7 @@ public class PlayerData : MonoBehaviour
 	{
 		if (currentWP)
 		{
-			Vector3 relTr = currentWP.InverseTransformPoint(transform.position);
-			this.relTr = relTr;
+			relTr = currentWP.InverseTransformPoint(transform.position);
 			// Passing behind the current waypoint's local z axis counts as reaching it.
 			if (relTr.z < 0)
 			{
@@ -154,15 +153,15 @@ public class PlayerData : MonoBehaviour
 			_destination = (_lap * _raceData.waypoints.Length) + prevWP_ind + to;
 			
 			
-			if (go != null)
+			if (helper != null)
 			{
 				// The shared helper is moved to the previous waypoint and turned along the
 				// segment, so the car's local z in its frame is the distance covered along that
 				// segment.
-				go.transform.position = prevWP.position;
-				go.transform.eulerAngles = new Vector3(0, angle, 0);
+				helper.transform.position = prevWP.position;
+				helper.transform.eulerAngles = new Vector3(0, angle, 0);
 				
-				stagaznam = go.transform.InverseTransformPoint(transform.position);
+				stagaznam = helper.transform.InverseTransformPoint(transform.position);
 			}
 		}
 		
@@ -267,15 +266,15 @@ public class PlayerData : MonoBehaviour
 				_playerFinished = true;
 				Globals.lastFinished++;
 				
-				Color cc = transform.FindChild("CarGraphics").renderer.materials[0].color;
+				Color carColor = transform.FindChild("CarGraphics").renderer.materials[0].color;
 				
 				if (Globals.lastFinished <= Globals.numberOfPlayers)
 				{
-					Globals._inGameGui.DisplayNotification(_car._DriverName + " finished:"+Globals.lastFinished, cc + new Color(0.2f,0.2f,0.2f), true);
+					Globals._inGameGui.DisplayNotification(_car._DriverName + " finished:"+Globals.lastFinished, carColor + new Color(0.2f,0.2f,0.2f), true);
 					
 					if (Globals.RaceType != RaceData.RaceType.TimeTrial)
 					{
-						Globals._inGameGui.Endrace.setTime(Globals.lastFinished, _raceTime, _bestLap, cc + new Color(0.2f,0.2f,0.2f), _car._DriverName, _car.is_player);
+						Globals._inGameGui.Endrace.setTime(Globals.lastFinished, _raceTime, _bestLap, carColor + new Color(0.2f,0.2f,0.2f), _car._DriverName, _car.is_player);
 					}
 				}
 				
@@ -299,10 +298,10 @@ public class PlayerData : MonoBehaviour
 						}
 						else
 						{
-							int l = Globals.level + 1;
+							int champLevel = Globals.level + 1;
 							// Reversed tracks store unlock progress 4 levels higher.
-							if(Globals.Reversed) l+=4;
-							PlayerPrefs.SetInt("ChampLevel", l);
+							if(Globals.Reversed) champLevel+=4;
+							PlayerPrefs.SetInt("ChampLevel", champLevel);
 							PlayerPrefs.Save();	
 							
 							Globals._inGameGui.ChampWon(true);
@@ -314,39 +313,39 @@ public class PlayerData : MonoBehaviour
 						
 						// 0 means no record stored for this level and direction, so the first
 						// finish always becomes the record.
-						float ot = PlayerPrefs.GetFloat(label, 0);
-						float ol = PlayerPrefs.GetFloat(label + " Lap" + Globals.level, 0);
-						bool nr = false;
+						float oldTime = PlayerPrefs.GetFloat(label, 0);
+						float oldLap = PlayerPrefs.GetFloat(label + " Lap" + Globals.level, 0);
+						bool newRecord = false;
 						
-						if (ot == 0)
+						if (oldTime == 0)
 						{
-							nr = true;
+							newRecord = true;
 							PlayerPrefs.SetFloat(label, _raceTime);
 							PlayerPrefs.SetFloat(label + " Lap" + Globals.level, _bestLap);
 						}
 						else
 						{
-							if (_raceTime < ot)
+							if (_raceTime < oldTime)
 							{
-								nr = true;
+								newRecord = true;
 								PlayerPrefs.SetFloat(label, _raceTime);
 								PlayerPrefs.SetFloat(label + " Lap" + Globals.level, _bestLap);
 							}
 						}
 						PlayerPrefs.Save();
 						
-						if (nr)
+						if (newRecord)
 						{
-							Globals._inGameGui.Endrace.setTime(1, _raceTime, _bestLap, cc + new Color(0.2f,0.2f,0.2f), "Your Time", true);
+							Globals._inGameGui.Endrace.setTime(1, _raceTime, _bestLap, carColor + new Color(0.2f,0.2f,0.2f), "Your Time", true);
 							
-							Globals._inGameGui.Endrace.setTime(2, ot, ol, Color.black, "Old Record", false);
+							Globals._inGameGui.Endrace.setTime(2, oldTime, oldLap, Color.black, "Old Record", false);
 							Globals._inGameGui.FinishedTimeTrial(true);
 						}
 						else
 						{
-							Globals._inGameGui.Endrace.setTime(1, ot, ol, Color.black, "Record", false);
+							Globals._inGameGui.Endrace.setTime(1, oldTime, oldLap, Color.black, "Record", false);
 							
-							Globals._inGameGui.Endrace.setTime(2, _raceTime, _bestLap, cc + new Color(0.2f,0.2f,0.2f), "Your Time", true);
+							Globals._inGameGui.Endrace.setTime(2, _raceTime, _bestLap, carColor + new Color(0.2f,0.2f,0.2f), "Your Time", true);
 							Globals._inGameGui.FinishedTimeTrial(false);
 						}
 					}

@@ -46,16 +46,14 @@ public class Waypoint : MonoBehaviour
 			
 			if (index > -1)
 			{
-				int pasIndex = index+1;
+				int nextIndex = index+1;
 				
-				if (pasIndex >= wMaster.waypoints.Length)
+				if (nextIndex >= wMaster.waypoints.Length)
 				{
-					pasIndex = 0;
+					nextIndex = 0;
 				}
 				
-				float prevDir = MathExt.Atan2Deg(wMaster.waypoints[pasIndex].position.x - wMaster.waypoints[index].position.x, wMaster.waypoints[pasIndex].position.z - wMaster.waypoints[index].position.z);
-				
-				_nextDir = prevDir;
+				_nextDir = MathExt.Atan2Deg(wMaster.waypoints[nextIndex].position.x - wMaster.waypoints[index].position.x, wMaster.waypoints[nextIndex].position.z - wMaster.waypoints[index].position.z);
 				 
 			}
 		}

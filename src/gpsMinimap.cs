@@ -60,13 +60,13 @@ public class gpsMinimap : MonoBehaviour {
         {
             // The world z and x are offset and scaled into texture UVs, and the offset is centred
             // so the zoomed window sits on the car.
-            float time = (target.transform.position.z + 485) / mapscl;
+            float mapZ = (target.transform.position.z + 485) / mapscl;
 
-            float sscl = (target.transform.position.x - 225) / mapscl;
+            float mapX = (target.transform.position.x - 225) / mapscl;
 
             float mapoff = (1 - mapzoom) / 2;
 
-            circ.renderer.materials[0].SetTextureOffset("_MainTex", new Vector2(mapoff + sscl, mapoff + time));
+            circ.renderer.materials[0].SetTextureOffset("_MainTex", new Vector2(mapoff + mapX, mapoff + mapZ));
             circ.renderer.materials[0].SetTextureScale("_MainTex", new Vector2(mapzoom, mapzoom));
 
             // Rotation
