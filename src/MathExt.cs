@@ -16,16 +16,16 @@ public static class MathExt
 	/// </summary>
 	public static int IndexOf(UnityEngine.Object[] objs, UnityEngine.Object obj)
 	{
-		int a = -1;
+		int index = -1;
 		for (int i = 0; i < objs.Length; i++)
 		{
 			if (objs[i] == obj)
 			{
-				a = i;
+				index = i;
 				break;
 			}
 		}
-		return a;
+		return index;
 	}
 
 	/// <summary>

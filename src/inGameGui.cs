@@ -13,7 +13,7 @@ public class inGameGui : MonoBehaviour
     public float deltaT;
     public bool Pause;
     public float localDeltaT = 0;
-    float lastLocalDeltaT = 0;
+    float lastRealTime = 0;
 
     Transform menupause;
     public float timeScl = 1; //Aims at the variable being lerped within the current class.
@@ -88,7 +88,7 @@ public class inGameGui : MonoBehaviour
         _audioSrc = GetComponent<AudioSource>();        // get audio source
         // Seeds the real-time clock so the first localDeltaT is measured from Start rather than
         // from application launch.
-        lastLocalDeltaT = Time.realtimeSinceStartup;
+        lastRealTime = Time.realtimeSinceStartup;
 
         if (_lblTime)
         {
@@ -161,8 +161,8 @@ public class inGameGui : MonoBehaviour
             gameGuiHolder.transform.localEulerAngles = Vector3.zero;
         // Uses realtimeSinceStartup rather than Time.deltaTime because deltaTime drops to zero
         // while timeScale is 0, which would freeze the pause and slow-motion ramps.
-        localDeltaT = Time.realtimeSinceStartup - lastLocalDeltaT;      // keep track of local delta time
-        lastLocalDeltaT = Time.realtimeSinceStartup;                    // keep track of last local delta time
+        localDeltaT = Time.realtimeSinceStartup - lastRealTime;      // keep track of local delta time
+        lastRealTime = Time.realtimeSinceStartup;                    // keep track of the last real time
 
         if (Input.GetKeyDown(KeyCode.B))
             _raceData.players[0].is_player = !_raceData.players[0].is_player;
